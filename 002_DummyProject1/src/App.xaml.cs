@@ -1,0 +1,7 @@
+namespace DummyProject1 {
+    using System.Windows;
+    
+    
+    public partial class App : Application {
+    }
+}
