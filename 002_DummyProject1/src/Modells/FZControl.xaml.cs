@@ -22,8 +22,9 @@ namespace DummyProject1.Modells
         {
             InitializeComponent();
             // Fills Local, which the Loaded handler binds; without Load both grids would start
-            // empty.
-            _kt.Fahrzeuges.Load();
+            // empty. Skipped in the designer, like the Loaded handler.
+            if (!DesignerProperties.GetIsInDesignMode(this))
+                _kt.Fahrzeuges.Load();
         }
 
         private void button1_Click(object sender, RoutedEventArgs e)

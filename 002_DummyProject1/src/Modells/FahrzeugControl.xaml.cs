@@ -21,8 +21,9 @@ namespace DummyProject1.Modells
         {
             InitializeComponent();
             // Load must run before ItemsSource is read, or the view wraps an empty Local
-            // collection.
-            _kt.Fahrzeuges.Load();
+            // collection. Skipped in the designer, where no database should be queried.
+            if (!DesignerProperties.GetIsInDesignMode(this))
+                _kt.Fahrzeuges.Load();
             DataContext = ItemsSource;          
         }
 
