@@ -51,14 +51,14 @@ namespace DummyProject1.Modells
             FahrzeugGrid.ScrollIntoViewAsync(added, null);
         }
 
-        private void FahrzeugControl1_Loaded(object sender, RoutedEventArgs e)
+        private void FZControl1_Loaded(object sender, RoutedEventArgs e)
         {
             // Skipped in the designer, where no database context should be queried.
             if (!DesignerProperties.GetIsInDesignMode(this))
             {
-                var _fahrzeugeViewSourceViewSource = ((CollectionViewSource)(this.Resources["fahrzeugeViewSource"]));
+                var fahrzeugeViewSource = ((CollectionViewSource)(this.Resources["fahrzeugeViewSource"]));
                 // Load data by setting the CollectionViewSource.Source property:
-                _fahrzeugeViewSourceViewSource.Source = _kt.Fahrzeuges.Local;
+                fahrzeugeViewSource.Source = _kt.Fahrzeuges.Local;
             }
         }
     }
