@@ -1,10 +1,8 @@
 namespace DummyProject1
 {
-    using System.CodeDom.Compiler;
     using System.Data.Entity;
     using System.Windows;
     using System.Windows.Controls;
-    using System.Windows.Markup;
     using DataProject;
     using DataProject.Entities;
     using DummyProject1.Modells;

@@ -3,7 +3,6 @@ namespace DummyProject1.Modells
     using DataProject;
     using DataProject.Entities;
     using System;
-    using System.CodeDom.Compiler;
     using System.ComponentModel;
     using System.Data.Entity;
     using System.Windows;

@@ -1,13 +1,11 @@
 namespace DummyProject1.Modells
 {
     using System;
-    using System.CodeDom.Compiler;
     using System.ComponentModel;
     using System.Data.Entity;
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Data;
-    using System.Windows.Markup;
     using DataProject;
     using DataProject.Entities;
     using Telerik.Windows.Controls;
