@@ -33,14 +33,13 @@ namespace DummyProject1.Modells
         {
             get 
             {
-                // Local is an ObservableCollection, so items added to the context show up in the
-                // view.
-                var c = _kt.Fahrzeuges.Local;
                 if (_itemsSource == null)
                 {
+                    // Local is an ObservableCollection, so items added to the context show up in
+                    // the view.
                     var csv = new CollectionViewSource()
                     {
-                        Source = c
+                        Source = _kt.Fahrzeuges.Local
                     };
 
                     var ds = new SortDescription()
